@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+public class Readme: ScriptableObject
+{
+	public Texture2D icon;
+	public string title;
+	public Section[] sections;
+	public bool loadedLayout;
+
+	public Readme()
+	{
+	}
+
+	/// <summary>
+	/// Serializable lets Unity store the sections array inside the readme asset.
+	/// </summary>
+	[Serializable]
+	public class Section
+	{
+		public string heading, text, linkText, url;
+	}
+}
