@@ -197,7 +197,7 @@ public class GameController : MonoBehaviour
 
 				// Substring(0, 11) needs the clip's ToString to be at least 11 characters long, or
 				// it throws.
-				write_string = "\ntrial_num: " + trialNum + " hindi: " + mytmp.Substring(0, 11) + "LevelOfDif: " + levelOfDifficulty + "\n";
+				write_string = "\ntrial_num: " + trialNum + " hindi: " + mytmp.Substring(0, 11) + " LevelOfDif: " + levelOfDifficulty + "\n";
 				UpdateText(write_string);
 
                 // The inner for loop plays the sound hindiRep times before the WaitUntil; the

@@ -1,0 +1,121 @@
+// The host's part, which Unity plays for the game: the two scenes that the scripts load, built
+// as their scene files hold them, and the typed commands that drive the stand-in's frames.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Host
+{
+    public static void RegisterScenes()
+    {
+        Engine.Scenes["Start"] = BuildStart;
+        Engine.Scenes["Main"] = BuildMain;
+    }
+
+    /// <summary>type TEXT, click NAME or wait SECONDS [INPUT ...], where INPUT is a key, a button or AXIS=VALUE.</summary>
+    public static void Execute(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        GameObject target = words.Length < 2 ? null : GameObject.Find(words[0] == "type" ? "ParticipantID" : words[1]);
+        if (words.Length > 1 && words[0] == "wait")
+        {
+            foreach (string input in words.Skip(2))
+            {
+                string[] axis = input.Split('=');
+                Input.held[axis[0]] = axis.Length > 1 ? float.Parse(axis[1], CultureInfo.InvariantCulture) : 1;
+            }
+            for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.Step); frames > 0 && !Engine.QuitRequested; frames--)
+                Engine.Frame();
+            Input.held.Clear();
+        }
+        else if (words.Length > 1 && words[0] == "type" && target != null)
+        {
+            InputField field = target.GetComponent<InputField>();
+            field.text = line.Trim().Substring(5);
+            field.onEndEdit.Invoke(field.text);
+        }
+        else if (words.Length > 1 && words[0] == "click" && target?.GetComponent<Button>() != null)
+            target.GetComponent<Button>().onClick.Invoke();
+        else
+            Console.WriteLine("cannot do \"" + line + "\" here; commands: type TEXT, click NAME, wait SECONDS [INPUT ...]");
+    }
+
+    static void BuildStart()
+    {
+        MyMenu menu = new GameObject("Menu").AddComponent<MyMenu>();
+        menu.subj = new GameObject("ParticipantID").AddComponent<InputField>();
+        menu.StartGame = new GameObject("StartGame").AddComponent<Button>();
+        menu.SelectPredictive = new GameObject("SelectPredictive").AddComponent<Button>();
+        menu.SelectConcurrent = new GameObject("SelectConcurrent").AddComponent<Button>();
+        Console.WriteLine("Menu: participant ID (type), buttons SelectPredictive, SelectConcurrent, StartGame (click)");
+    }
+
+    static void BuildMain()
+    {
+        GameObject controller = new GameObject("GameController") { tag = "GameController" };
+        controller.AddComponent<RandDemo>();
+        controller.AddComponent<AudioSource>();
+        GameController game = controller.AddComponent<GameController>();
+        GameObject bolt = Moving(Engine.Prefab("EnemyBolt"), -10);
+        bolt.tag = "Enemy";
+        GameObject asteroid = Enemy("Asteroid", null);
+        game.hazards = new[] { asteroid, asteroid, asteroid, Enemy("EnemyR", bolt), Enemy("EnemyD", bolt), Enemy("CueR", null), Enemy("CueD", null) };
+        game.spawnValues = new Vector3(6, 0, 16);
+        game.hindiRep = 3;
+        game.spawnWait = 0.5f;
+        game.startWait = 1;
+        game.waveWait = 1;
+        game.scoreText = Label("ScoreText");
+        game.livesText = Label("LivesText");
+        game.gameOverText = Label("GameOverText");
+        game.levelText = Label("LevelText");
+        game.lvlUp = Label("LevelUpText");
+        game.bonusText = Label("BonusText");
+        for (int level = 1; level <= 6; level++)
+            new GameObject("Background" + level) { tag = "Background" + level };
+        new GameObject("BonusLife") { tag = "BonusLife" };
+
+        GameObject ship = new GameObject("Player") { tag = "Player" };
+        ship.AddComponent<Rigidbody>();
+        PlayerController player = ship.AddComponent<PlayerController>();
+        player.speed = 10;
+        player.tilt = 4;
+        player.boundary = new Boundary { xMin = -6, xMax = 6, zMin = -4, zMax = 8 };
+        player.shot1 = Moving(Engine.Prefab("Shot1"), 20);
+        player.shot2 = Moving(Engine.Prefab("Shot2"), 20);
+        player.shotSpawn = ship.transform;
+        player.fireRate = 0.25f;
+    }
+
+    /// <summary>An enemy prefab coming down: a ship firing bolts from itself, or else a tumbling asteroid.</summary>
+    static GameObject Enemy(string name, GameObject bolt)
+    {
+        GameObject enemy = Moving(Engine.Prefab(name), -8);
+        enemy.tag = "Enemy";
+        if (bolt == null)
+            enemy.AddComponent<RandomRotator>().tumble = 5;
+        else
+        {
+            WeaponController weapon = enemy.AddComponent<WeaponController>();
+            weapon.shot = bolt;
+            weapon.shotSpawns = new[] { enemy.transform };
+            weapon.delay = 0.5f;
+            weapon.fireRate = 1.5f;
+        }
+        return enemy;
+    }
+
+    static GameObject Moving(GameObject prefab, float speed)
+    {
+        prefab.AddComponent<Rigidbody>();
+        prefab.AddComponent<Mover>().speed = speed;
+        return prefab;
+    }
+
+    static GUIText Label(string name)
+    {
+        return new GameObject(name).AddComponent<GUIText>();
+    }
+}
