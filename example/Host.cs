@@ -58,8 +58,9 @@ public static class Host
         controller.AddComponent<RandDemo>();
         controller.AddComponent<AudioSource>();
         GameController game = controller.AddComponent<GameController>();
-        GameObject bolt = Moving(Engine.Prefab("EnemyBolt"), -10);
+        GameObject bolt = Moving(Engine.Prefab("EnemyBolt"), -10, 0.3f);
         bolt.tag = "Enemy";
+        bolt.AddComponent<DestroyByContact>();
         GameObject asteroid = Enemy("Asteroid", null);
         game.hazards = new[] { asteroid, asteroid, asteroid, Enemy("EnemyR", bolt), Enemy("EnemyD", bolt), Enemy("CueR", null), Enemy("CueD", null) };
         game.spawnValues = new Vector3(6, 0, 16);
@@ -76,15 +77,20 @@ public static class Host
         for (int level = 1; level <= 6; level++)
             new GameObject("Background" + level) { tag = "Background" + level };
         new GameObject("BonusLife") { tag = "BonusLife" };
+        GameObject area = new GameObject("Boundary") { tag = "Boundary" };
+        area.transform.position = new Vector3(0, 0, 5);
+        area.AddComponent<Collider>().size = new Vector3(30, 10, 36);
+        area.AddComponent<DestroyByBoundary>();
 
         GameObject ship = new GameObject("Player") { tag = "Player" };
         ship.AddComponent<Rigidbody>();
+        ship.AddComponent<Collider>();
         PlayerController player = ship.AddComponent<PlayerController>();
         player.speed = 10;
         player.tilt = 4;
         player.boundary = new Boundary { xMin = -6, xMax = 6, zMin = -4, zMax = 8 };
-        player.shot1 = Moving(Engine.Prefab("Shot1"), 20);
-        player.shot2 = Moving(Engine.Prefab("Shot2"), 20);
+        player.shot1 = Moving(Engine.Prefab("Shot1"), 20, 0.2f);
+        player.shot2 = Moving(Engine.Prefab("Shot2"), 20, 0.2f);
         player.shotSpawn = ship.transform;
         player.fireRate = 0.25f;
     }
@@ -92,8 +98,9 @@ public static class Host
     /// <summary>An enemy prefab coming down: a ship firing bolts from itself, or else a tumbling asteroid.</summary>
     static GameObject Enemy(string name, GameObject bolt)
     {
-        GameObject enemy = Moving(Engine.Prefab(name), -8);
+        GameObject enemy = Moving(Engine.Prefab(name), -8, 1);
         enemy.tag = "Enemy";
+        enemy.AddComponent<DestroyByContact>().scoreValue = 10;
         if (bolt == null)
             enemy.AddComponent<RandomRotator>().tumble = 5;
         else
@@ -107,9 +114,10 @@ public static class Host
         return enemy;
     }
 
-    static GameObject Moving(GameObject prefab, float speed)
+    static GameObject Moving(GameObject prefab, float speed, float size)
     {
         prefab.AddComponent<Rigidbody>();
+        prefab.AddComponent<Collider>().size = new Vector3(size, size, size);
         prefab.AddComponent<Mover>().speed = speed;
         return prefab;
     }

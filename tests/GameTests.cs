@@ -87,6 +87,88 @@ public class GameTests
     }
 
     [Fact]
+    public void ShotMeetingAnEnemyScoresAndRemovesBoth()
+    {
+        Open("Shot", "Predictive");
+        GameController game = Game();
+        UnityEngine.Object.Instantiate(game.hazards[0], new Vector3(0, 0, 6), Quaternion.identity);
+        Host.Execute("wait 0.02 Fire1");
+        Host.Execute("wait 0.4");
+
+        Assert.Equal("Score:   10", game.scoreText.text);
+        Assert.Null(GameObject.Find("Asteroid(Clone)"));
+        Assert.Null(GameObject.Find("Shot1(Clone)"));
+    }
+
+    [Fact]
+    public void ScorePastTheThresholdAddsALife()
+    {
+        Open("Bonus", "Predictive");
+        GameController game = Game();
+        game.AddScore(200);
+        Assert.Equal(3, game.lives);
+
+        game.AddScore(1);
+        Assert.Equal(4, game.lives);
+        Assert.Equal("B o n u s L i f e   !", game.bonusText.text);
+        Assert.NotNull(GameObject.FindWithTag("BonusLife"));
+    }
+
+    [Fact]
+    public void EnemyMeetingThePlayerCostsALifeAndTheLastEndsTheGame()
+    {
+        Open("Lost", "Predictive");
+        GameController game = Game();
+        UnityEngine.Object.Instantiate(game.hazards[0], new Vector3(0, 0, 3), Quaternion.identity);
+        Host.Execute("wait 0.4");
+        Assert.Equal(2, game.lives);
+
+        game.lives = 1;
+        UnityEngine.Object.Instantiate(game.hazards[0], new Vector3(0, 0, 3), Quaternion.identity);
+        Host.Execute("wait 0.4");
+        Assert.Equal("Game over!", game.gameOverText.text);
+        Assert.Equal("P r e s s   'R'   t o   R e s t a r t !", game.lvlUp.text);
+        Assert.Matches("Total duration: .+\nscore 0", File.ReadAllText(Log("Lost")));
+
+        Host.Execute("wait 0.04 r");
+        Assert.NotNull(GameObject.Find("Menu"));
+    }
+
+    [Fact]
+    public void WavesEndAsEnemiesLeaveAndTheLevelRisesAtTrialFive()
+    {
+        Open("Levels", "Predictive");
+        GameController game = Game();
+        for (int frame = 0; frame < 1000 && game.trialNum < 2; frame++)
+            Engine.Frame();
+        Assert.Contains("trial_num: 2 hindi:", File.ReadAllText(Log("Levels")));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+
+        for (int frame = 0; frame < 3000 && game.trialNum < 5; frame++)
+            Engine.Frame();
+        Assert.Equal(2, game.levelOfDifficulty);
+        Assert.Equal("Press   'Space'   for   next   level!", game.lvlUp.text);
+        Assert.Null(GameObject.FindWithTag("Player"));
+        Host.Execute("wait 0.04 space");
+        Assert.Equal("L e v e l :   2", game.levelText.text);
+        Assert.NotNull(GameObject.FindWithTag("Background2"));
+        Assert.Null(GameObject.FindWithTag("Background1"));
+        Assert.NotNull(GameObject.FindWithTag("Player"));
+    }
+
+    [Fact]
+    public void SessionEndsWithThanksAfterTheLastTrial()
+    {
+        Open("Thanks", "Predictive");
+        GameController game = Game();
+        game.trials = 2;
+        for (int frame = 0; frame < 1000 && game.gameOverText.text == string.Empty; frame++)
+            Engine.Frame();
+        Assert.Equal("Thanks for playing!", game.gameOverText.text);
+        Assert.Contains("Total duration: ", File.ReadAllText(Log("Thanks")));
+    }
+
+    [Fact]
     public void EscapeQuits()
     {
         Open("Escape", "Predictive");

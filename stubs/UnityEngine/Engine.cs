@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static readonly HashSet<GameObject> destroyed = new HashSet<GameObject>();
         internal static string sceneToLoad;
         static int frame;
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         /// <summary>An object that Instantiate can copy and that stays out of the scene.</summary>
         public static GameObject Prefab(string name)
@@ -45,6 +46,18 @@ namespace UnityEngine
                 Call(behaviour, "FixedUpdate");
             foreach (Rigidbody body in Active<Rigidbody>())
                 body.position += body.velocity * Step;
+            List<Collider> colliders = Active<Collider>();
+            HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                    if (colliders[i].Overlaps(colliders[j]))
+                        overlapping.Add((colliders[i], colliders[j]));
+            foreach ((Collider, Collider) pair in overlapping.Except(touching).ToList())
+                Touch("OnTriggerEnter", pair);
+            foreach ((Collider, Collider) pair in touching.Except(overlapping).ToList())
+                if (colliders.Contains(pair.Item1) && colliders.Contains(pair.Item2))
+                    Touch("OnTriggerExit", pair);
+            touching = overlapping;
             foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
                 Call(behaviour, "Update");
             foreach (Routine routine in routines.ToList())
@@ -82,6 +95,15 @@ namespace UnityEngine
         static List<T> Active<T>()
         {
             return scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
+        }
+
+        /// <summary>Tells the scripts of both objects that they began or ceased to overlap.</summary>
+        static void Touch(string message, (Collider a, Collider b) pair)
+        {
+            foreach (MonoBehaviour behaviour in pair.a.gameObject.components.OfType<MonoBehaviour>().ToList())
+                Call(behaviour, message, pair.b);
+            foreach (MonoBehaviour behaviour in pair.b.gameObject.components.OfType<MonoBehaviour>().ToList())
+                Call(behaviour, message, pair.a);
         }
 
         /// <summary>Calls a message method found by name, private or not, as Unity does.</summary>

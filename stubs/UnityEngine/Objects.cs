@@ -175,6 +175,20 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>An axis-aligned box around its transform, of its size times the transform's scale.</summary>
+    public class Collider : Component
+    {
+        public Vector3 size = new Vector3(1, 1, 1);
+
+        internal bool Overlaps(Collider other)
+        {
+            Vector3 apart = transform.position - other.transform.position, mine = transform.localScale, theirs = other.transform.localScale;
+            return Math.Abs(apart.x) * 2 < size.x * mine.x + other.size.x * theirs.x
+                && Math.Abs(apart.y) * 2 < size.y * mine.y + other.size.y * theirs.y
+                && Math.Abs(apart.z) * 2 < size.z * mine.z + other.size.z * theirs.z;
+        }
+    }
+
     /// <summary>The screen's stand-in: prints "object name: text" when the text changes.</summary>
     public class GUIText : Component
     {
