@@ -18,7 +18,6 @@ public static class Host
     public static void Execute(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        GameObject target = words.Length < 2 ? null : GameObject.Find(words[0] == "type" ? "ParticipantID" : words[1]);
         if (words.Length > 1 && words[0] == "wait")
         {
             foreach (string input in words.Skip(2))
@@ -29,15 +28,17 @@ public static class Host
             for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.Step); frames > 0 && !Engine.QuitRequested; frames--)
                 Engine.Frame();
             Input.held.Clear();
+            return;
         }
-        else if (words.Length > 1 && words[0] == "type" && target != null)
+        InputField field = words.Length > 1 && words[0] == "type" ? GameObject.Find("ParticipantID")?.GetComponent<InputField>() : null;
+        Button button = words.Length > 1 && words[0] == "click" ? GameObject.Find(words[1])?.GetComponent<Button>() : null;
+        if (field != null)
         {
-            InputField field = target.GetComponent<InputField>();
             field.text = line.Trim().Substring(5);
             field.onEndEdit.Invoke(field.text);
         }
-        else if (words.Length > 1 && words[0] == "click" && target?.GetComponent<Button>() != null)
-            target.GetComponent<Button>().onClick.Invoke();
+        else if (button != null)
+            button.onClick.Invoke();
         else
             Console.WriteLine("cannot do \"" + line + "\" here; commands: type TEXT, click NAME, wait SECONDS [INPUT ...]");
     }

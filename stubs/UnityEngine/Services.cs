@@ -60,7 +60,8 @@ namespace UnityEngine
 
         public static Object Load(string path)
         {
-            return File.Exists(Folder(path) + ".wav") ? AudioClip.Read(Folder(path) + ".wav") : null;
+            string file = Folder(path) + ".wav";
+            return File.Exists(file) ? AudioClip.Read(file) : null;
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
