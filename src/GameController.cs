@@ -51,7 +51,7 @@ public class GameController : MonoBehaviour
     public AudioClip[] myHindiSounds;
     public AudioSource myHindi;
 
-    public int trialNum = 1;
+    public int trialNum = 0;
     public int trials = 30;
 	public float game_start_time;
 	public float trial_start_time;
@@ -178,8 +178,6 @@ public class GameController : MonoBehaviour
 
 		yield return new WaitForSeconds (startWait);
 
-		// trialNum starts at 1, so index 0 of AllTrials is never played and with trials = 30 only
-		// 29 trials run.
 		while (trialNum < trials)
 		{
 			if (pause > 0)

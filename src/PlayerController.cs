@@ -45,9 +45,8 @@ public class PlayerController : MonoBehaviour
 			gControl.UpdateText(write_Shot_string);
 
 			nextFire = Time.time + fireRate;
-			Instantiate(shot1, shotSpawn.position, shotSpawn.rotation);
-			// Scales the prefab asset, not the new copy, so it affects later spawns.
-			shot1.transform.localScale = new Vector3(5, 5, 1);
+			GameObject shot = Instantiate(shot1, shotSpawn.position, shotSpawn.rotation);
+			shot.transform.localScale = new Vector3(5, 5, 1);
 
 		}
 		// Both buttons share nextFire, so firing one blocks the other for fireRate seconds.
@@ -57,8 +56,8 @@ public class PlayerController : MonoBehaviour
 			gControl.UpdateText(write_Shot_string);
 
 			nextFire = Time.time + fireRate;
-			Instantiate(shot2, shotSpawn.position, shotSpawn.rotation);
-			shot2.transform.localScale = new Vector3(5, 5, 1);			
+			GameObject shot = Instantiate(shot2, shotSpawn.position, shotSpawn.rotation);
+			shot.transform.localScale = new Vector3(5, 5, 1);			
 		}
 
 

@@ -86,8 +86,7 @@ public class RandDemo : MonoBehaviour
     }
 
     /// <summary>
-    /// Each pick takes position j of a fresh shuffle, so names may repeat or be left out; the block
-    /// length always equals the input.
+    /// Each pick takes position j of one shuffle, so the block holds every name once.
     /// </summary>
     List<string> RandomBlock(List<string> a)
     {
@@ -99,13 +98,11 @@ public class RandDemo : MonoBehaviour
             c.Add(i);
         }
 
+        System.Random rnd = new System.Random();
+        List<int> orandomized = c.OrderBy(item => rnd.Next()).ToList();
+
         for (int j = 0; j < a.Count; j++)
         {
-            // A new Random each pass may reuse a time-based seed and give the same order
-            // repeatedly.
-            System.Random rnd = new System.Random();
-            List<int> orandomized = c.OrderBy(item => rnd.Next()).ToList();
-            
             int arandom = orandomized[j];
             my_block.Add(a[arandom]);
         }

@@ -87,14 +87,12 @@ public class RandHindi : MonoBehaviour
             c.Add(i);
         }
 
-        // Each pick takes position j of a new shuffle, so repeats and omissions within a block are
-        // possible.
+        System.Random rnd = new System.Random();
+        List<int> orandomized = c.OrderBy(item => rnd.Next()).ToList();
+
+        // Each pick takes position j of one shuffle, so the block holds every name once.
         for (int j = 0; j < a.Count; j++)
         {
-            // Seeds created in quick succession may match and give identical orders.
-            System.Random rnd = new System.Random();
-            List<int> orandomized = c.OrderBy(item => rnd.Next()).ToList();
-            
             int arandom = orandomized[j];
             my_block.Add(a[arandom]);
         }

@@ -55,14 +55,14 @@ public class GameTests
     {
         Open(condition, button);
         GameController game = Game();
-        game.AllTrials[1] = clip;
+        game.AllTrials[0] = clip;
         Host.Execute("wait 2.2");
 
         string log = File.ReadAllText(Log(condition));
         Assert.Contains("Participant is " + condition, log);
         Assert.Contains("Condition is " + condition, log);
         Assert.Contains(DateTime.Now.ToString("dd/MM/yyyy"), log);
-        Assert.Contains("trial_num: 1 hindi: " + clip + " LevelOfDif: 1", log);
+        Assert.Contains("trial_num: 0 hindi: " + clip + " LevelOfDif: 1", log);
         bool retroflex = clip.Contains("_r_");
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         Assert.Contains(enemies, enemy => enemy.name == game.hazards[retroflex ? 3 : 4].name + "(Clone)");

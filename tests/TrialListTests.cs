@@ -9,7 +9,7 @@ using Xunit;
 public class TrialListTests
 {
     [Fact]
-    public void RandDemoGivesThreeBlocksOfTenOnePerPrefix()
+    public void RandDemoGivesThreeShuffledBlocksOfTenOnePerPrefix()
     {
         RandDemo demo = new GameObject("Trials").AddComponent<RandDemo>();
         Engine.Frame();
@@ -20,19 +20,20 @@ public class TrialListTests
         {
             string prefix = demo.AllGameTrials[block * 10].Substring(0, 2);
             List<string> names = demo.tmp.Select(name => prefix + name.Substring(2)).ToList();
-            Assert.All(demo.AllGameTrials.GetRange(block * 10, 10), trial => Assert.Contains(trial, names));
+            Assert.Equal(names.OrderBy(name => name), demo.AllGameTrials.GetRange(block * 10, 10).OrderBy(trial => trial));
             prefixes.Add(prefix);
         }
         Assert.Equal(new[] { "an", "ba", "pg" }, prefixes.OrderBy(prefix => prefix));
     }
 
     [Fact]
-    public void RandHindiGivesThreeHundredTrialsOfItsNames()
+    public void RandHindiGivesFifteenShuffledBlocksOfItsNames()
     {
         RandHindi hindi = new GameObject("Trials").AddComponent<RandHindi>();
         Engine.Frame();
 
         Assert.Equal(300, hindi.AllGameTrials.Count);
-        Assert.All(hindi.AllGameTrials, trial => Assert.Contains(trial, hindi.tmp));
+        for (int block = 0; block < 15; block++)
+            Assert.Equal(hindi.tmp.OrderBy(name => name), hindi.AllGameTrials.GetRange(block * 20, 20).OrderBy(trial => trial));
     }
 }
