@@ -8,10 +8,6 @@ public class Readme: ScriptableObject
 	public Section[] sections;
 	public bool loadedLayout;
 
-	public Readme()
-	{
-	}
-
 	/// <summary>
 	/// Serializable lets Unity store the sections array inside the readme asset.
 	/// </summary>

@@ -8,11 +8,6 @@ public class WeaponController: MonoBehaviour
 	public float delay;
 	GameController mygControl;
 
-	public WeaponController()
-    {
-
-    }
-
 	private void Start()
 	{
 		// Fire is invoked by name, so renaming it silently stops firing.
