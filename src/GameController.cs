@@ -251,8 +251,8 @@ public class GameController : MonoBehaviour
 						spawnPosition = new Vector3(UnityEngine.Random.Range(-6, -3), spawnValues.y, spawnValues.z);
 						Quaternion spawnRotation = Quaternion.identity;
 						Instantiate(hazard, spawnPosition, spawnRotation);
-						// Started once per spawn pass, so several PlayMySound loops may replay the
-						// sound at the same time.
+						// Started once per spawn pass; each loop waits while the clip plays, so
+						// only one of them replays it at a time.
 						StartCoroutine(PlayMySound());
 
 						hazard = hazards[3];
